@@ -50,9 +50,9 @@ public class GameTests
         Assert.Equal(new[] { "X29 Y2", "X29 Y5" }, edges.Select(t => t.name));
         var lanes = Enumerable.Range(2, 4).Select(y => GameObject.Find("X29 Y" + y).GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(new[] { "line1", "emptySprite", "emptySprite", "line2" }, lanes);
-        player.transform.position = new Vector3(10.5f, 3, 0);
-        Play(1);
-        Assert.Equal(new[] { 0, 8, 8 }, new[] { 0, 1, 30 }.Select(Columns));
+        player.transform.position = new Vector3(11.5f, 3, 0);
+        Play(2);
+        Assert.Equal(new[] { 0, 0, 8, 8, 0 }, new[] { 0, 1, 2, 31, 32 }.Select(Columns));
     }
 
     [Fact]
@@ -63,7 +63,7 @@ public class GameTests
         Play(3);
         var car = Engine.objects.Single(o => o.tag == "Car");
         var p = car.transform.position;
-        Assert.Equal(8, Columns((int)p.x - 1));
+        Assert.Equal(new[] { 8, 0 }, new[] { -1, 1 }.Select(d => Columns((int)p.x + d)));
         Assert.Contains(p.y, new[] { 3f, 4f });
         Assert.Equal(new Vector2(1, 0), car.GetComponent<Rigidbody2D>().velocity);
         player.transform.position = new Vector3(p.x + 10.5f, 3, 0);
