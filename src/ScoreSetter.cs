@@ -20,7 +20,7 @@ public class ScoreSetter : MonoBehaviour
         // The 6 offsets the player's start position so the score begins near zero. Convert.ToInt32
         // rounds to even, so 7.5 gives 8 and the score shows 2.
         score = Convert.ToInt32(cc.transform.position.x) - 6;
-        txt.text = string.Concat(score);
+        txt.text = score.ToString();
     }
 
 }
